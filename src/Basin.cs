@@ -60,7 +60,6 @@ public class Basin : MonoBehaviour {
             ESM.Enemies[i].gameObject.SetActive(false);
         }
 
-        gameObject.SetActive(false);
         timer = true;
 
     }
