@@ -47,15 +47,13 @@ public class FadeScript : MonoBehaviour {
     }
     public void FadeIn()
     {
-        float alphaLevel = 0.0f;
-
         if (alphaLevel < 0.9f)
         {
             alphaLevel += fadeAmount;
             GetComponent<Renderer>().material.color = new Color(1.0f, 1.0f, 1.0f, alphaLevel);
         }
 
-        else if(alphaLevel >= 0.9)
+        else if(alphaLevel >= 0.9f)
         {
             GetComponent<Renderer>().material.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
             fadeIn = false;
@@ -64,8 +62,6 @@ public class FadeScript : MonoBehaviour {
     }
     public void FadeOut()
     {
-        float alphaLevel = 1.0f;
-
         if (alphaLevel > 0.1f)
         {
             alphaLevel -= fadeAmount;
