@@ -36,7 +36,7 @@ public class EnemySpawnManager : MonoBehaviour {
         {
             if((elapsedTime/100) > (spawnInterval - 1))
             {
-                elapsedTime = spawnInterval - 1;
+                elapsedTime = (spawnInterval - 1) * 100;
             }
             Debug.Log("Spawning");
             GameObject currentEnemy = Instantiate(enemyGameObject[enemyTypeNumber], muzzle[spawnNumber].transform.position, muzzle[spawnNumber].transform.rotation) as GameObject;
