@@ -192,7 +192,7 @@ public class GameTests {
             Engine.Step();
             if (spawner.Enemies.Count > times.Count)
             {
-                times.Add(frame * 0.02f);
+                times.Add(frame * Engine.frameTime);
                 Transform enemy = spawner.Enemies.Last();
                 Assert.Equal(spawner.enemyParent.transform, enemy.parent);
                 Assert.Contains(spawner.muzzle, m => m.position.ToString() == enemy.position.ToString());

@@ -275,6 +275,7 @@ public static class Engine {
     public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
     public static List<GameObject> objects = new List<GameObject>();
     public static string scene;
+    public const float frameTime = 0.02f;
     public static bool quit;
     internal static string next;
     internal static List<GameObject> doomed = new List<GameObject>();
@@ -288,10 +289,10 @@ public static class Engine {
         scenes[name]();
     }
 
-    public static void Step(float deltaTime = 0.02f)
+    public static void Step()
     {
-        Time.deltaTime = deltaTime;
-        Time.time += deltaTime;
+        Time.deltaTime = frameTime;
+        Time.time += frameTime;
         GameObject[] live = objects.ToArray();
         foreach (MonoBehaviour b in Behaviours(live).Where(b => !b.started).ToList())
         {
@@ -328,7 +329,7 @@ public static class Engine {
 
     public static void Run(float seconds)
     {
-        for (int i = 0; i < Math.Round(seconds / 0.02f); i++)
+        for (int i = 0; i < Math.Round(seconds / frameTime); i++)
         {
             Step();
         }
