@@ -161,7 +161,7 @@ public static class Random {
 
     static System.Random generator = new System.Random();
 
-    public static float Range(float min, float max) => min + generator.NextSingle() * (max - min);
+    public static int Range(int min, int max) => generator.Next(min, max);
 }
 
 public static class Application {
