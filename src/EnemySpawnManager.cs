@@ -26,8 +26,8 @@ public class EnemySpawnManager : MonoBehaviour {
         spawnElapsedTime += Time.deltaTime;
         elapsedTime += Time.deltaTime;
 		
-		int spawnNumber = (int) Random.Range (0, muzzle.Length);
-		int enemyTypeNumber = (int) Random.Range (0, enemyGameObject.Length);
+		int spawnNumber = Random.Range (0, muzzle.Length);
+		int enemyTypeNumber = Random.Range (0, enemyGameObject.Length);
 
 
         // Interval shrinks by one second per 100 seconds of elapsedTime; for example, interval 2
